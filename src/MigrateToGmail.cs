@@ -202,11 +202,6 @@ namespace SyviNex
         {
             try
             {
-                if (checkBoxMappingFolder.Checked)
-                {
-                    folderPath = getFolderPath(folderPath);
-                }
-
                 int retryInterval = 0;
                 folderPath = folderPath.Replace("INBOX", "Inbox");
                 ImapFolderInfo folder = null;
@@ -219,7 +214,10 @@ namespace SyviNex
                         folderPath = PathCombine("Inbox", folderPath);
                     }
 
-                    folderPath = folderPath.Replace("/", " ");
+                    if (Path.DirectorySeparatorChar == '\\')
+                    {
+                        folderPath = folderPath.Replace("/", " ");
+                    }
                     folderPath = folderPath.Replace("[", "");
                     folderPath = folderPath.Replace("]", "");
                     folderPath = folderPath.Replace("=?UTF-8?Q?", "");
@@ -339,7 +337,7 @@ namespace SyviNex
         {
             if (!string.IsNullOrEmpty(append))
             {
-                string[] appendItems = append.Split('\\');
+                string[] appendItems = append.Split('\\', '/');
                 foreach (string item in appendItems)
                 {
                     if (!string.IsNullOrEmpty(item))
@@ -659,7 +657,7 @@ namespace SyviNex
                                                                 {
                                                                     if (checkBoxMappingFolder.Checked)
                                                                     {
-                                                                        __path = newFolder = getFolderPath(newFolder);
+                                                                        __path = newFolder = PathCombine(_path_new, getFolderPath(_parfolder));
                                                                     }
 
                                                                     CurrentFolder = InitFolderPathID(newFolder, "folder");
@@ -1298,7 +1296,7 @@ namespace SyviNex
                                             if (fl_item.FullPath != null)
                                             {
                                                 string _parfolder = fl_item.FullPath;
-                                                _parfolder = _parfolder.Split('\\').LastOrDefault();
+                                                _parfolder = _parfolder.Split('\\', '/').LastOrDefault();
                                                 if (_parfolder.Contains('.'))
                                                 {
                                                     _parfolder = _parfolder.Split('.')[0];
@@ -1322,7 +1320,7 @@ namespace SyviNex
                                                 foreach (string fl_MboxFileList_item in fl_item.MboxFileList)
                                                 {
                                                     string _parfolder = fl_MboxFileList_item;
-                                                    _parfolder = _parfolder.Split('\\').LastOrDefault();
+                                                    _parfolder = _parfolder.Split('\\', '/').LastOrDefault();
                                                     if (_parfolder.Contains('.'))
                                                     {
                                                         _parfolder = _parfolder.Split('.')[0];

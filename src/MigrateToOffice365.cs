@@ -280,7 +280,7 @@ namespace SyviNex
         {
             if (String.IsNullOrEmpty(append) == false)
             {
-                string[] appendarray = append.Split(new char[] { '\\' });
+                string[] appendarray = append.Split(new char[] { '\\', '/' });
                 foreach (var segment in appendarray)
                 {
                     if (String.IsNullOrEmpty(segment) == false)
@@ -942,8 +942,7 @@ namespace SyviNex
                                                                                 lastSegment = lastSegment.Split('.')[0];
                                                                             }
 
-                                                                            var mboxfullpath = PathCombine(fullpath, lastSegment);
-                                                                            mboxfullpath = getFolderPath(mboxfullpath);
+                                                                            var mboxfullpath = PathCombine(fullpath, getFolderPath(lastSegment));
                                                                             var mime_items = new MBOXFileReader { tempPath = tempPath }.MboxReader(mbox_file, false, null, toolStripStatusL1);
                                                                             itemcounter = mime_items.Count;
                                                                             if (itemcounter > 0)
@@ -2085,7 +2084,7 @@ namespace SyviNex
                                             {
                                                 var oldpath = folderList.FullPath;
 
-                                                oldpath = oldpath.Split('\\').LastOrDefault();
+                                                oldpath = oldpath.Split('\\', '/').LastOrDefault();
                                                 if (oldpath.Contains('.'))
                                                 {
                                                     oldpath = oldpath.Split('.')[0];
@@ -2110,7 +2109,7 @@ namespace SyviNex
                                                 {
                                                     var oldpath = mboxitem;
 
-                                                    oldpath = oldpath.Split('\\').LastOrDefault();
+                                                    oldpath = oldpath.Split('\\', '/').LastOrDefault();
                                                     if (oldpath.Contains('.'))
                                                     {
                                                         oldpath = oldpath.Split('.')[0];
