@@ -13,7 +13,8 @@ namespace SyviNex
         private const string Usage = "Usage:\n"
             + "  SyviNex.exe gmail <imap-host> <port> <user> <password> <source>...\n"
             + "  SyviNex.exe office365 <mailbox>[,<mailbox>...] <source>...\n"
-            + "A source is a folder of .eml and .mbox files, or one .mbox file (a Google Takeout export too).";
+            + "A source is a folder of .eml and .mbox files, or one .mbox file (a Google Takeout export too).\n"
+            + "A Google Takeout export is the one source of its run: give no other sources beside it.";
 
         [STAThread]
         public static int Main(string[] args)
@@ -79,6 +80,12 @@ namespace SyviNex
                     folder.TreeNode.Nodes.Add(Path.GetFileName(path)).Checked = true;
                 }
                 sourceFileListData.Add(item);
+            }
+
+            if (google_takeout_reader != null && sources.Length > 1)
+            {
+                Directory.Delete(tempPath, true);
+                return null;
             }
 
             if (gmail)

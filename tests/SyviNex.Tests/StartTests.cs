@@ -41,6 +41,8 @@ namespace SyviNex.Tests
             Assert.Equal(1, Program.Main(new string[0]));
             Assert.Equal(1, Program.Main(new[] { "gmail", "127.0.0.1", "not-a-port", "u", "p", Ui.NewDir("a") }));
             Assert.Equal(1, Program.Main(new[] { "office365", "a@example.com", "/no/such/source" }));
+            string takeout = Ui.WriteMbox(Path.Combine(Ui.NewDir("takeout"), "All.mbox"), Ui.Message("One", Ui.Date, "Receipts"));
+            Assert.Equal(1, Program.Main(new[] { "gmail", "127.0.0.1", "10143", "u", "p", Ui.NewDir("Mail"), takeout }));
         }
     }
 }
