@@ -144,6 +144,7 @@ namespace SyviNex
         }
         public static string DecodeMimeHeader(string input)
         {
+            string label = input;
             try
             {
                 if (!input.EndsWith("?="))
@@ -155,7 +156,7 @@ namespace SyviNex
 
                 if (!apChekcMatch.Success)
                 {
-                    return input;
+                    return label;
                 }
 
                 var encsetflag = apChekcMatch.Groups["charset"].Value;
@@ -171,12 +172,16 @@ namespace SyviNex
                             lpStrEncode = lpStrEncode.Replace("_", " ");
                             return DecodeQuotedPrintable(lpStrEncode, encsetflag);
                         }
+                    case "B":
+                        {
+                            return System.Text.Encoding.GetEncoding(encsetflag).GetString(System.Convert.FromBase64String(lpStrEncode));
+                        }
                 }
             }
             catch
             {
             }
-            return input;
+            return label;
         }
 
         static string DecodeQuotedPrintable(string input, string charset = "utf-8")
@@ -271,11 +276,11 @@ namespace SyviNex
                         {
                             if (!string.IsNullOrEmpty(sLine))
                             {
-                                if (sLine.Contains("x-html>"))
+                                if (sLine.ToLower().Contains("x-html>"))
                                 {
                                     sLine = sLine.Replace("<x-html>", "");
                                     sLine = sLine.Replace("</x-html>", "");
-                                    sLine = sLine.Replace("<X-HTML>>", "");
+                                    sLine = sLine.Replace("<X-HTML>", "");
                                     sLine = sLine.Replace("</X-HTML>", "");
                                     x_html = true;
                                 }
@@ -330,6 +335,10 @@ namespace SyviNex
                             {
                                 if (sLine.StartsWith(mbox_start) || sr.EndOfStream)
                                 {
+                                    if (sr.EndOfStream && !sLine.StartsWith(mbox_start) && !sLine.Contains("From MBOX_EXPORT"))
+                                    {
+                                        _sb.AppendLine(sLine);
+                                    }
                                     if (_sb.Length > 0)
                                     {//write out e-mail to file
                                         string emlData = _sb.ToString();
@@ -342,7 +351,7 @@ namespace SyviNex
                                         }
                                         File.WriteAllText(emlPath, emlData);
 
-                                        if (GoogleTakeOutFolderList.Count == 0)
+                                        if (!GoogleTakeOutFolderList.Contains(folderName))
                                         {
                                             GoogleTakeOutFolderList.Add(folderName);
                                         }
@@ -392,6 +401,8 @@ namespace SyviNex
                                     if (!sr.EndOfStream)
                                     {
                                         google_takeout = false;
+                                        folderName = "Mail";
+                                        labels = null;
                                         _sb = new StringBuilder();
                                         //add e-mail start line into new _sb
                                         if (!sLine.StartsWith("From MBOX_EXPORT"))

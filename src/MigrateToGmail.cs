@@ -114,6 +114,7 @@ namespace SyviNex
             {
                 BackgroundWorker LoadDataBackgroundDWorker = new BackgroundWorker();
                 LoadDataBackgroundDWorker.DoWork += new DoWorkEventHandler(LoadData);
+                buttonMigration.Enabled = false;
                 LoadDataBackgroundDWorker.RunWorkerAsync();
             }
             catch (Exception)
@@ -577,7 +578,11 @@ namespace SyviNex
                                                                                         tempLog.saved_message_count = i;
 
                                                                                         bool send_status = true;
-                                                                                        int mailsize = GetObjectSize(message);
+                                                                                        long mailsize = GetObjectSize(message);
+                                                                                        if (mailsize == 0)
+                                                                                        {
+                                                                                            mailsize = GetFileSize(item);
+                                                                                        }
 
                                                                                         if (imapclientservices.Host == "imap.gmail.com" || imapclientservices.Host == "imap.mail.yahoo.com")
                                                                                         {
@@ -593,6 +598,7 @@ namespace SyviNex
 
                                                                                             printLabel(labelItemSize, "Mail Size : " + _str);
 
+                                                                                            int retryInterval = 0;
                                                                                             while (true)
                                                                                             {
                                                                                                 string str = ImportMailItems(item);
@@ -605,7 +611,7 @@ namespace SyviNex
                                                                                                     ReportingMessage(progressReport, i, tempLog);
                                                                                                 }
 
-                                                                                                if (str.ToLower().Contains("timeout"))
+                                                                                                if (str.ToLower().Contains("timeout") && !cancel_process && retryInterval++ < 5)
                                                                                                 {
                                                                                                     imapclientservices.Timeout += imapclientservices.Timeout;
                                                                                                     string progressReport2 = "Please wait reupload " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject.ToString() + " )";
@@ -736,6 +742,7 @@ namespace SyviNex
                                                                                                         {
                                                                                                             string _str = GetFileSize(mailsize);
                                                                                                             printLabel(labelItemSize, "Mail Size : " + _str);
+                                                                                                            int retryInterval = 0;
                                                                                                             while (true)
                                                                                                             {
                                                                                                                 string str = ImportMailItems(itemMboxMime.email_file_path);
@@ -748,7 +755,7 @@ namespace SyviNex
                                                                                                                     ReportingMessage(progressReport, i, tempLog);
                                                                                                                 }
 
-                                                                                                                if (str.ToLower().Contains("timeout"))
+                                                                                                                if (str.ToLower().Contains("timeout") && !cancel_process && retryInterval++ < 5)
                                                                                                                 {
                                                                                                                     imapclientservices.Timeout += imapclientservices.Timeout;
                                                                                                                     string progressReport2 = "Please wait reupload " + i.ToString() + "/" + counter.ToString() + ": ( " + message.Subject.ToString() + " )";
@@ -857,7 +864,11 @@ namespace SyviNex
                                                                 if (_mailmsg != null)
                                                                 {
                                                                     bool send_status = true;
-                                                                    int mailsize = GetObjectSize(_mailmsg);
+                                                                    long mailsize = GetObjectSize(_mailmsg);
+                                                                    if (mailsize == 0)
+                                                                    {
+                                                                        mailsize = GetFileSize(item.email_file_path);
+                                                                    }
 
                                                                     if (imapclientservices.Host == "imap.gmail.com" || imapclientservices.Host == "imap.mail.yahoo.com")
                                                                     {
@@ -871,6 +882,7 @@ namespace SyviNex
                                                                     {
                                                                         string _str = GetFileSize(mailsize);
                                                                         printLabel(labelItemSize, "Mail Size : " + _str);
+                                                                        int retryInterval = 0;
                                                                         while (true)
                                                                         {
                                                                             importMailStatus = ImportMailItems(item.email_file_path);
@@ -883,7 +895,7 @@ namespace SyviNex
                                                                                 ReportingMessage(progressReport, i, tempLog);
                                                                             }
 
-                                                                            if (importMailStatus.ToLower().Contains("timeout"))
+                                                                            if (importMailStatus.ToLower().Contains("timeout") && !cancel_process && retryInterval++ < 5)
                                                                             {
                                                                                 imapclientservices.Timeout += imapclientservices.Timeout;
                                                                                 string progressReport2 = "Please wait reupload " + i.ToString() + "/" + counter.ToString() + ": ( " + _mailmsg.Subject.ToString() + " )";
@@ -1180,9 +1192,9 @@ namespace SyviNex
         {
             try
             {
-                if (imapclientservices.CurrentFolder != null && !string.IsNullOrEmpty(imapclientservices.CurrentFolder.Name))
+                if (CurrentFolder != null && !string.IsNullOrEmpty(CurrentFolder.Name))
                 {
-                    imapclientservices.AppendMessage(imapclientservices.CurrentFolder.Name, MimePath);
+                    imapclientservices.AppendMessage(CurrentFolder.Name, MimePath);
                     return "Success";
                 }
             }
@@ -1191,7 +1203,7 @@ namespace SyviNex
                 return "Error: " + Ex.Message;
             }
 
-            return "Success";
+            return "Error: no folder selected";
         }
 
         public string GetFormNumber()

@@ -481,10 +481,10 @@ namespace SyviNex
                                         }
                                         catch (MsalException mex)
                                         {
-                                            labelTokan.Text = "Error acquiring access token: " + mex.Message;
+                                            printLabel(labelTokan, "Error acquiring access token: " + mex.Message);
                                         }
                                     }
-                                    catch (Exception ex) { labelTokan.Text = ex.Message; }
+                                    catch (Exception ex) { printLabel(labelTokan, ex.Message); }
                                 }
                             }
 
@@ -584,6 +584,7 @@ namespace SyviNex
                             {
                                 MessageBox.Show(ex.Message);
                             }
+                            ews_refresh = false;
 
                             if (_access_paramiter.exservices != null)
                             {
@@ -1993,6 +1994,7 @@ namespace SyviNex
                 {
                     var loadObjects = new BackgroundWorker();
                     loadObjects.DoWork += LoadData;
+                    buttonMigration.Enabled = false;
                     loadObjects.RunWorkerAsync();
                 }
                 else

@@ -59,7 +59,7 @@ namespace SyviNex
             {
                 string path = Path.GetFullPath(source).TrimEnd(Path.DirectorySeparatorChar);
                 sourceFileList item = new sourceFileList();
-                item.FileName = Path.GetFileNameWithoutExtension(path);
+                item.FileName = Directory.Exists(path) ? Path.GetFileName(path) : Path.GetFileNameWithoutExtension(path);
                 item.FolderList = new List<clsFolderList>();
                 if (Directory.Exists(path))
                 {

@@ -57,6 +57,7 @@ namespace SyviNex.Tests
 
             using (Form form = Start(mbox))
             {
+                Ui.Click(form, "buttonMigration");
                 Ui.Import(form);
             }
             Assert.Equal(new[] { "A", "C" }, Ui.ImapSubjects(label));

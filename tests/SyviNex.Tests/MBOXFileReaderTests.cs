@@ -12,6 +12,7 @@ namespace SyviNex.Tests
         {
             string dir = Ui.NewDir("mbox");
             string mbox = Ui.WriteMbox(Path.Combine(dir, "a.mbox"), Ui.Message("One", Ui.Date), Ui.Message("Two", Ui.Date), Ui.Message("Three", Ui.Date));
+            File.WriteAllText(mbox, File.ReadAllText(mbox).TrimEnd('\n'));
 
             MBOXFileReader reader = new MBOXFileReader { tempPath = dir };
             var items = reader.MboxReader(mbox);
@@ -19,6 +20,7 @@ namespace SyviNex.Tests
             Assert.Equal(new[] { "One", "Two", "Three" }, items.Select(i => MailMessage.Load(i.email_file_path).Subject));
             Assert.All(items, i => Assert.StartsWith(dir, i.email_file_path));
             Assert.All(items, i => Assert.False(i.google_takeout));
+            Assert.EndsWith("Body of Three", File.ReadAllText(items[2].email_file_path).TrimEnd());
         }
 
         [Fact]

@@ -85,6 +85,26 @@ namespace SyviNex.Tests
                 Assert.True(access.session_expire_time > DateTimeOffset.Now.AddMinutes(50));
                 Assert.Equal(Mailbox, access.currentmailbox);
             }
+
+            using (Form form = Ui.Start("office365", Mailbox, Ui.NewDir("Empty")))
+            {
+                AccessParameters access = ((MigrateToOffice365)form)._access_paramiter;
+                access.enterprise_client_id = ""; // an App.config without a ClientId: the sign-in fails
+                Timer closeError = new Timer { Interval = 50 };
+                closeError.Tick += (sender, e) =>
+                {
+                    Form error = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != form && f.Visible);
+                    if (error != null)
+                    {
+                        closeError.Stop();
+                        error.Invoke(new MethodInvoker(error.Close));
+                    }
+                };
+                closeError.Start();
+                Ui.Import(form);
+
+                Assert.Null(access.authResult);
+            }
         }
     }
 }
