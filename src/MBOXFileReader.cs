@@ -152,29 +152,29 @@ namespace SyviNex
                     input = input + "?=";
                 }
 
-                var apChekcMatch = System.Text.RegularExpressions.Regex.Match(input, "=\\?(?<charset>.*?)\\?(?<encoding>[QqBb])\\?(?<text>.*?)\\?=");
+                var match = System.Text.RegularExpressions.Regex.Match(input, "=\\?(?<charset>.*?)\\?(?<encoding>[QqBb])\\?(?<text>.*?)\\?=");
 
-                if (!apChekcMatch.Success)
+                if (!match.Success)
                 {
                     return label;
                 }
 
-                var encsetflag = apChekcMatch.Groups["charset"].Value;
-                var encodeflag = apChekcMatch.Groups["encoding"].Value.ToUpper();
-                var lpStrEncode = apChekcMatch.Groups["text"].Value;
+                var charset = match.Groups["charset"].Value;
+                var encoding = match.Groups["encoding"].Value.ToUpper();
+                var text = match.Groups["text"].Value;
 
 
 
-                switch (encodeflag)
+                switch (encoding)
                 {
                     case "Q":
                         {
-                            lpStrEncode = lpStrEncode.Replace("_", " ");
-                            return DecodeQuotedPrintable(lpStrEncode, encsetflag);
+                            text = text.Replace("_", " ");
+                            return DecodeQuotedPrintable(text, charset);
                         }
                     case "B":
                         {
-                            return System.Text.Encoding.GetEncoding(encsetflag).GetString(System.Convert.FromBase64String(lpStrEncode));
+                            return System.Text.Encoding.GetEncoding(charset).GetString(System.Convert.FromBase64String(text));
                         }
                 }
             }
@@ -186,9 +186,9 @@ namespace SyviNex
 
         static string DecodeQuotedPrintable(string input, string charset = "utf-8")
         {
-            System.Text.Encoding iso = System.Text.Encoding.GetEncoding(charset);
+            System.Text.Encoding encoding = System.Text.Encoding.GetEncoding(charset);
 
-            var byteLS = new List<byte>();
+            var bytes = new List<byte>();
 
             for (var i = 0; i < input.Length; i++)
             {
@@ -196,15 +196,15 @@ namespace SyviNex
                 {
                     if (input[i] == '=' && i + 2 < input.Length)
                     {
-                        string ss = input.Substring(i + 1, 2);
+                        string hex = input.Substring(i + 1, 2);
 
-                        byteLS.Add(System.Convert.ToByte(ss, 16));
+                        bytes.Add(System.Convert.ToByte(hex, 16));
 
                         i = i + 2;
                     }
                     else
                     {
-                        byteLS.Add((byte)input[i]);
+                        bytes.Add((byte)input[i]);
                     }
                 }
                 catch
@@ -212,7 +212,7 @@ namespace SyviNex
                 }
 
             }
-            return iso.GetString(byteLS.ToArray());
+            return encoding.GetString(bytes.ToArray());
         }
         public List<mbox_mime_items> MboxReader(string mboxPath, bool mboxCheck = false, IProgressCallback _callback = null, System.Windows.Forms.Label pr_status = null)
         {
