@@ -77,15 +77,15 @@ namespace SyviNex
         {
             try
             {
-                foreach (var SoucreFile in sourceFileListData)
+                foreach (var sourceFile in sourceFileListData)
                 {
-                    if (string.IsNullOrEmpty(SoucreFile.Mailbox))
+                    if (string.IsNullOrEmpty(sourceFile.Mailbox))
                     {
                         try
                         {
-                            SoucreFile.Status = "Pending";
+                            sourceFile.Status = "Pending";
                             var find = false;
-                             var filename = SoucreFile.FileName;
+                             var filename = sourceFile.FileName;
                             var datasplit = filename.Split('@');
                             if (datasplit.Count()>1)
                             {
@@ -106,7 +106,7 @@ namespace SyviNex
                                     if (filename.ToLower()== mailboxsplit.ToLower())
                                     {
                                         find = true;
-                                        SoucreFile.Mailbox = mailbox;
+                                        sourceFile.Mailbox = mailbox;
                                         break;
                                     }
                                 }
@@ -115,7 +115,7 @@ namespace SyviNex
 
                             if (!find)
                             {
-                                SoucreFile.Mailbox = defaultusername;
+                                sourceFile.Mailbox = defaultusername;
                             }
                         }
                         catch { }
@@ -216,8 +216,8 @@ namespace SyviNex
                                 if (szFrmMapping != null && szFrmMapping.changeAction)
                                 {
                                     var fileloc = szFrmMapping.CurrentPSTFile;
-                                    var softwares = szFrmMapping.OutlookMappingText;
-                                    ChangeMappingField(fileloc, softwares);
+                                    var mailbox = szFrmMapping.OutlookMappingText;
+                                    ChangeMappingField(fileloc, mailbox);
                                 }
                                 szFrmMapping = null;
                                 Enabled = true;
@@ -429,7 +429,6 @@ namespace SyviNex
                     {
                         try
                         {
-                            var samdays = _access_paramiter.session_expire_time;
                             TokanStatus = _access_paramiter.currentmailbox + " Tokan Expire Time : " + _access_paramiter.session_expire_time.LocalDateTime.ToString();
                             difference = _access_paramiter.session_expire_time.LocalDateTime.Subtract(now).TotalMinutes;
                             TokanStatus += " (Minute :" + difference.ToString() + ")";
@@ -599,7 +598,6 @@ namespace SyviNex
                         catch (Exception ex) { MessageBox.Show(ex.Message); }
                         try
                         {
-                            var samdays = _access_paramiter.session_expire_time;
                             TokanStatus = _access_paramiter.currentmailbox + " Tokan Expire Time : " + _access_paramiter.session_expire_time.LocalDateTime.ToString();
                             difference = _access_paramiter.session_expire_time.LocalDateTime.Subtract(now).TotalMinutes;
                             TokanStatus += " (Minute :" + difference.ToString() + ")";
@@ -874,16 +872,16 @@ namespace SyviNex
                                                                                         var mailmessage = Aspose.Email.MailMessage.Load(myfile);
                                                                                         if (mailmessage != null)
                                                                                         {
-                                                                                            MapiMessage mapeMessage = MapiMessage.FromMailMessage(mailmessage);
-                                                                                            if (mapeMessage != null)
+                                                                                            MapiMessage mapiMessage = MapiMessage.FromMailMessage(mailmessage);
+                                                                                            if (mapiMessage != null)
                                                                                             {
 
                                                                                                 if (exservices != null && o365_Lib.EWS_CurrentFolder != null)
                                                                                                 {
-                                                                                                    mimelogs = o365_Lib.ImportMailItems(o365_Lib.EWS_CurrentFolder.Id, mapeMessage);
+                                                                                                    mimelogs = o365_Lib.ImportMailItems(o365_Lib.EWS_CurrentFolder.Id, mapiMessage);
                                                                                                 }
                                                                                                 tempLog.saved_message_count = count;
-                                                                                                Progress_Step2(count, itemcounter, mapeMessage.Subject);
+                                                                                                Progress_Step2(count, itemcounter, mapiMessage.Subject);
                                                                                                 if (mimelogs.ToLower().Contains("error"))
                                                                                                 {
                                                                                                     if (mimelogs.ToLower().Contains("the server cannot service this request right now"))
@@ -999,18 +997,18 @@ namespace SyviNex
                                                                                                     {
 
                                                                                                         var mailmessage = Aspose.Email.MailMessage.Load(items.email_file_path);
-                                                                                                        MapiMessage mapeMessage = MapiMessage.FromMailMessage(mailmessage);
-                                                                                                        if (mapeMessage != null)
+                                                                                                        MapiMessage mapiMessage = MapiMessage.FromMailMessage(mailmessage);
+                                                                                                        if (mapiMessage != null)
                                                                                                         {
                                                                                                             var mimelogs = "";
                                                                                                             if (exservices != null && o365_Lib.EWS_CurrentFolder != null)
                                                                                                             {
-                                                                                                                mimelogs = o365_Lib.ImportMailItems(o365_Lib.EWS_CurrentFolder.Id, mapeMessage);
+                                                                                                                mimelogs = o365_Lib.ImportMailItems(o365_Lib.EWS_CurrentFolder.Id, mapiMessage);
                                                                                                             }
                                                                                                             tempLog.saved_message_count = count;
-                                                                                                            if (mapeMessage.Subject != null)
+                                                                                                            if (mapiMessage.Subject != null)
                                                                                                             {
-                                                                                                                var log = mimelogs + " -- Saving Message " + (count).ToString() + "/" + itemcounter.ToString() + ": ( " + mapeMessage.Subject.ToString() + " )";
+                                                                                                                var log = mimelogs + " -- Saving Message " + (count).ToString() + "/" + itemcounter.ToString() + ": ( " + mapiMessage.Subject.ToString() + " )";
                                                                                                                 ReportingMessage(log, count, tempLog);
                                                                                                             }
 
@@ -1118,7 +1116,7 @@ namespace SyviNex
                                                     Progress_Step1(folderPath, itemcounter);
                                                     foreach (var mime_item in mime_items)
                                                     {
-                                                        count++; int sam = 0;
+                                                        count++; int progress = 0;
                                                         tempLog.saved_message_count = count;
                                                         if (cancel_process == true)
                                                         {
@@ -1158,8 +1156,8 @@ namespace SyviNex
                                                                         {
                                                                             if (Log_Value.ToLower().Contains("the server cannot service this request right now"))
                                                                             {
-                                                                                sam++;
-                                                                                var log = "Please wait - uploading again - Attept - " + sam.ToString() + Environment.NewLine;
+                                                                                progress++;
+                                                                                var log = "Please wait - uploading again - Attept - " + progress.ToString() + Environment.NewLine;
                                                                                 log += Log_Value.Replace("--", Environment.NewLine);
 
                                                                                 ReportingMessage(log, count, tempLog);
@@ -1921,31 +1919,30 @@ namespace SyviNex
         {
             try
             {
-                Microsoft.Exchange.WebServices.Data.Task emailMessage = new Microsoft.Exchange.WebServices.Data.Task(service);
-                MapiTask mMapiTask = new MapiTask();
-                mMapiTask = (MapiTask)message.ToMapiMessageItem();
+                Microsoft.Exchange.WebServices.Data.Task task = new Microsoft.Exchange.WebServices.Data.Task(service);
+                MapiTask mMapiTask = (MapiTask)message.ToMapiMessageItem();
                 try
                 {
-                    emailMessage.Body = mMapiTask.Body;
+                    task.Body = mMapiTask.Body;
                     if (mMapiTask.Attachments.Count > 0)
                     {
                         foreach (MapiAttachment attach in mMapiTask.Attachments)
                         {
                             try
                             {
-                                emailMessage.Attachments.AddFileAttachment(attach.FileName, attach.BinaryData);
+                                task.Attachments.AddFileAttachment(attach.FileName, attach.BinaryData);
                             }
                             catch { }
                         }
                     }
-                    emailMessage.StartDate = mMapiTask.StartDate;
-                    emailMessage.Subject = mMapiTask.Subject;
-                    emailMessage.DueDate = mMapiTask.DueDate;
+                    task.StartDate = mMapiTask.StartDate;
+                    task.Subject = mMapiTask.Subject;
+                    task.DueDate = mMapiTask.DueDate;
                 }
                 catch { }
                 try
                 {
-                    emailMessage.Save(folder);
+                    task.Save(folder);
                 }
                 catch (Exception) { }
             }
@@ -1955,29 +1952,29 @@ namespace SyviNex
         {
             try
             {
-                Microsoft.Exchange.WebServices.Data.Task emailMessage = new Microsoft.Exchange.WebServices.Data.Task(exservices);
+                Microsoft.Exchange.WebServices.Data.Task task = new Microsoft.Exchange.WebServices.Data.Task(exservices);
                 try
                 {
-                    emailMessage.Body = mMapiTask.Body;
+                    task.Body = mMapiTask.Body;
                     if (mMapiTask.Attachments.Count > 0)
                     {
                         foreach (MapiAttachment attach in mMapiTask.Attachments)
                         {
                             try
                             {
-                                emailMessage.Attachments.AddFileAttachment(attach.FileName, attach.BinaryData);
+                                task.Attachments.AddFileAttachment(attach.FileName, attach.BinaryData);
                             }
                             catch { }
                         }
                     }
-                    emailMessage.StartDate = mMapiTask.StartDate;
-                    emailMessage.Subject = mMapiTask.Subject;
-                    emailMessage.DueDate = mMapiTask.DueDate;
+                    task.StartDate = mMapiTask.StartDate;
+                    task.Subject = mMapiTask.Subject;
+                    task.DueDate = mMapiTask.DueDate;
                 }
                 catch { }
                 try
                 {
-                    emailMessage.Save(folder);
+                    task.Save(folder);
 
 
                 }
@@ -2017,16 +2014,16 @@ namespace SyviNex
 
         private void _addandcheckMappingItems(MappingFolderReplace _newitems)
         {
-            bool _add = false;
+            bool _exists = false;
             foreach (var item in _mappingFolders)
             {
                 if (item.source_folder == _newitems.source_folder)
                 {
-                    _add = true;
+                    _exists = true;
                     break;
                 }
             }
-            if (_add == false)
+            if (_exists == false)
             {
                 _mappingFolders.Add(_newitems);
             }
@@ -2059,17 +2056,17 @@ namespace SyviNex
                                     {
                                         foreach (string folderList in _google_takeout_mboxfile_reader.GoogleTakeOutFolderList)
                                         {
-                                            var SorceFolder = folderList;
-                                            SorceFolder = SorceFolder.Replace("$", "");
-                                            SorceFolder = SorceFolder.Replace("{", "");
-                                            SorceFolder = SorceFolder.Replace("}", "");
-                                            SorceFolder = SorceFolder.Replace("(", "");
-                                            SorceFolder = SorceFolder.Replace(")", "");
-                                            SorceFolder = SorceFolder.Trim();
-                                            var _alloweditem = new MappingFolderReplace();
-                                            _alloweditem.source_folder = folderList;
-                                            _alloweditem.destination_folder = SorceFolder;
-                                            _addandcheckMappingItems(_alloweditem);
+                                            var destinationFolder = folderList;
+                                            destinationFolder = destinationFolder.Replace("$", "");
+                                            destinationFolder = destinationFolder.Replace("{", "");
+                                            destinationFolder = destinationFolder.Replace("}", "");
+                                            destinationFolder = destinationFolder.Replace("(", "");
+                                            destinationFolder = destinationFolder.Replace(")", "");
+                                            destinationFolder = destinationFolder.Trim();
+                                            var _mappingitem = new MappingFolderReplace();
+                                            _mappingitem.source_folder = folderList;
+                                            _mappingitem.destination_folder = destinationFolder;
+                                            _addandcheckMappingItems(_mappingitem);
                                         }
                                     }
                                 }
@@ -2091,18 +2088,18 @@ namespace SyviNex
                                                 {
                                                     oldpath = oldpath.Split('.')[0];
                                                 }
-                                                var SorceFolder = oldpath;
+                                                var destinationFolder = oldpath;
 
-                                                SorceFolder = SorceFolder.Replace("$", "");
-                                                SorceFolder = SorceFolder.Replace("{", "");
-                                                SorceFolder = SorceFolder.Replace("}", "");
-                                                SorceFolder = SorceFolder.Replace("(", "");
-                                                SorceFolder = SorceFolder.Replace(")", "");
-                                                SorceFolder = SorceFolder.Trim();
-                                                var _alloweditem = new MappingFolderReplace();
-                                                _alloweditem.source_folder = oldpath;
-                                                _alloweditem.destination_folder = SorceFolder;
-                                                _addandcheckMappingItems(_alloweditem);
+                                                destinationFolder = destinationFolder.Replace("$", "");
+                                                destinationFolder = destinationFolder.Replace("{", "");
+                                                destinationFolder = destinationFolder.Replace("}", "");
+                                                destinationFolder = destinationFolder.Replace("(", "");
+                                                destinationFolder = destinationFolder.Replace(")", "");
+                                                destinationFolder = destinationFolder.Trim();
+                                                var _mappingitem = new MappingFolderReplace();
+                                                _mappingitem.source_folder = oldpath;
+                                                _mappingitem.destination_folder = destinationFolder;
+                                                _addandcheckMappingItems(_mappingitem);
                                             }
 
                                             if (folderList.MboxFileList != null)
@@ -2116,18 +2113,18 @@ namespace SyviNex
                                                     {
                                                         oldpath = oldpath.Split('.')[0];
                                                     }
-                                                    var SorceFolder = oldpath;
+                                                    var destinationFolder = oldpath;
 
-                                                    SorceFolder = SorceFolder.Replace("$", "");
-                                                    SorceFolder = SorceFolder.Replace("{", "");
-                                                    SorceFolder = SorceFolder.Replace("}", "");
-                                                    SorceFolder = SorceFolder.Replace("(", "");
-                                                    SorceFolder = SorceFolder.Replace(")", "");
-                                                    SorceFolder = SorceFolder.Trim();
-                                                    var _alloweditem = new MappingFolderReplace();
-                                                    _alloweditem.source_folder = oldpath;
-                                                    _alloweditem.destination_folder = SorceFolder;
-                                                    _addandcheckMappingItems(_alloweditem);
+                                                    destinationFolder = destinationFolder.Replace("$", "");
+                                                    destinationFolder = destinationFolder.Replace("{", "");
+                                                    destinationFolder = destinationFolder.Replace("}", "");
+                                                    destinationFolder = destinationFolder.Replace("(", "");
+                                                    destinationFolder = destinationFolder.Replace(")", "");
+                                                    destinationFolder = destinationFolder.Trim();
+                                                    var _mappingitem = new MappingFolderReplace();
+                                                    _mappingitem.source_folder = oldpath;
+                                                    _mappingitem.destination_folder = destinationFolder;
+                                                    _addandcheckMappingItems(_mappingitem);
                                                 }
                                             }
                                         }
@@ -2139,19 +2136,19 @@ namespace SyviNex
                     }
                 }
                 catch { }
-                var uploadMSGFiles = new FolderMappingReplace();
-                uploadMSGFiles._mappingFolders = _mappingFolders;
-                uploadMSGFiles.MappingPath = MappingPath;
-                uploadMSGFiles.StartPosition = FormStartPosition.CenterParent;
-                uploadMSGFiles.FormClosed += new FormClosedEventHandler((_, arg) =>
+                var folderMappingForm = new FolderMappingReplace();
+                folderMappingForm._mappingFolders = _mappingFolders;
+                folderMappingForm.MappingPath = MappingPath;
+                folderMappingForm.StartPosition = FormStartPosition.CenterParent;
+                folderMappingForm.FormClosed += new FormClosedEventHandler((_, arg) =>
                 {
                     try
                     {
-                        _mappingFolders = uploadMSGFiles._mappingFolders;
+                        _mappingFolders = folderMappingForm._mappingFolders;
                     }
                     catch { }
                 });
-                uploadMSGFiles.ShowDialog();
+                folderMappingForm.ShowDialog();
             }
 
         }
@@ -2182,7 +2179,7 @@ namespace SyviNex
         {
             System.Diagnostics.Process.Start("https://www.support-site.example/setting/disable-ews-throttling-in-exchange-online.html");
         }
-        #region [ Createretangle winwow ]
+        #region [ Create rectangle window ]
 
         [DllImport("Gdi32.dll", EntryPoint = "CreateRoundRectRgn")]
         private static extern IntPtr CreateRoundRectRgn
