@@ -112,10 +112,10 @@ namespace SyviNex
         {
             try
             {
-                BackgroundWorker LoadDataBackgroundDWorker = new BackgroundWorker();
-                LoadDataBackgroundDWorker.DoWork += new DoWorkEventHandler(LoadData);
+                BackgroundWorker LoadDataBackgroundWorker = new BackgroundWorker();
+                LoadDataBackgroundWorker.DoWork += new DoWorkEventHandler(LoadData);
                 buttonMigration.Enabled = false;
-                LoadDataBackgroundDWorker.RunWorkerAsync();
+                LoadDataBackgroundWorker.RunWorkerAsync();
             }
             catch (Exception)
             {
@@ -1000,8 +1000,8 @@ namespace SyviNex
             long filesize = 0;
             try
             {
-                FileInfo FileLength = new FileInfo(filePath);
-                filesize = FileLength.Length;
+                FileInfo fileInfo = new FileInfo(filePath);
+                filesize = fileInfo.Length;
             }
             catch
             {
@@ -1367,22 +1367,22 @@ namespace SyviNex
                 }
 
 
-                FolderMappingReplace uploadMSGFiles = new FolderMappingReplace();
-                uploadMSGFiles._mappingFolders = _mappingFolders;
-                uploadMSGFiles.MappingPath = MappingPath;
-                uploadMSGFiles.StartPosition = FormStartPosition.CenterParent;
-                uploadMSGFiles.FormClosed += new FormClosedEventHandler((_, arg) =>
+                FolderMappingReplace folderMappingForm = new FolderMappingReplace();
+                folderMappingForm._mappingFolders = _mappingFolders;
+                folderMappingForm.MappingPath = MappingPath;
+                folderMappingForm.StartPosition = FormStartPosition.CenterParent;
+                folderMappingForm.FormClosed += new FormClosedEventHandler((_, arg) =>
                 {
                     try
                     {
-                        _mappingFolders = uploadMSGFiles._mappingFolders;
+                        _mappingFolders = folderMappingForm._mappingFolders;
                     }
                     catch
                     {
                     }
                 });
 
-                uploadMSGFiles.ShowDialog();
+                folderMappingForm.ShowDialog();
             }
 
         }
